@@ -1,0 +1,19 @@
+using System.Text.RegularExpressions;
+using Zalrivel.Utils.Web.Interfaces;
+
+namespace Zalrivel.Utils.Web;
+
+public class MarkupHelper : IMarkupHelper
+{
+	public string StripHtml(string html)
+	{
+		if (html == null)
+		{
+			return null;
+		}
+
+		// Lazy match removes each tag separately; a tag spanning lines is kept because '.' does
+		// not match newlines.
+		return Regex.Replace(html, "<.*?>", string.Empty);
+	}
+}
