@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Zalrivel.Utils.Settings.Interfaces;
 using Ninject.Extensions.Factory;
+using Ninject.Parameters;
 using Factory = Ninject.Extensions.Factory.Factory;
 
 
@@ -14,11 +15,11 @@ namespace Zalrivel.Utils.SMS
         /// </summary>
         public object GetInstance(Factory.IInstanceResolver instanceResolver, MethodInfo methodInfo, object[] arguments)
         {
-            var appSettings = (IUtilsAppSettings)instanceResolver.Get(typeof(IUtilsAppSettings));
+            var appSettings = (IUtilsAppSettings)instanceResolver.Get(typeof(IUtilsAppSettings), null, null, new IParameter[0], false);
             // Type.GetType returns null for an unknown or unloadable name, and that null is passed
             // straight to the resolver.
             var type = Type.GetType(appSettings.SMSProviderClassPath);
-            return instanceResolver.Get(type);
+            return instanceResolver.Get(type, null, null, new IParameter[0], false);
         }
     }
 }
