@@ -3,9 +3,13 @@ using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
+using Zalrivel.Utils.Data.Interfaces;
 using Zalrivel.Utils.Files.Interfaces;
 using Zalrivel.Utils.Mfa;
 using Zalrivel.Utils.Mfa.Interfaces;
+using Zalrivel.Utils.Objects;
+using Zalrivel.Utils.Objects.Interfaces;
+using Zalrivel.Utils.SMS.Interfaces;
 
 namespace Zalrivel.Utils.Tests;
 
@@ -39,6 +43,12 @@ public class ConfigureServicesTests
             Assert.True(instance != null, interfaceType.FullName + " did not resolve");
             Assert.IsAssignableFrom(interfaceType, instance);
         }
+
+        var lazy = scope.ServiceProvider.GetRequiredService<Lazy<IGuidUtils>>();
+        Assert.IsType<LazyLoader<IGuidUtils>>(lazy);
+        Assert.IsType<GuidUtils>(lazy.Value);
+        Assert.IsType<Data.ScriptSplitter>(scope.ServiceProvider.GetRequiredService<IScriptSplitter>());
+        Assert.IsType<SMS.EmailTextSender>(scope.ServiceProvider.GetRequiredService<ITextSenderFactory>().CreateTextSender());
     }
 
     [Fact]
