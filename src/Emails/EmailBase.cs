@@ -39,7 +39,7 @@ public abstract class EmailBase
         // The message is built before any send, so build errors such as missing recipients are
         // thrown even when SuppressExceptions is set.
         var message = BuildMessage(args, model);
-        var client = _builder.GetClient(args.SmtpSettingsOverride);
+        using var client = _builder.GetClient(args.SmtpSettingsOverride);
 
         int attempts = 0;
 
@@ -78,7 +78,7 @@ public abstract class EmailBase
     {
         // The async path renders the body through GetBodyAsync instead of the synchronous GetBody.
         var message = await BuildMessageAsync(args, model);
-        var client = _builder.GetClient(args.SmtpSettingsOverride);
+        using var client = _builder.GetClient(args.SmtpSettingsOverride);
 
         int attempts = 0;
 
