@@ -30,11 +30,11 @@ public sealed class LocalSmtp : IDisposable
         DefaultSenderEmailAddress = DefaultSender
     };
 
-    public ServiceProvider BuildServices(Action<IServiceCollection> configure = null, SmtpSettings settings = null)
+    public ServiceProvider BuildServices(Action<IServiceCollection> configure = null, SmtpSettings settings = null, bool mfaEnabled = false)
     {
         var services = new ServiceCollection();
         services.AddFakeLogging();
-        services.AddZalrivelUtils();
+        services.AddZalrivelUtils(mfaEnabled);
         services.AddSingleton<ISmtpSettingsAccessor>(new HostSmtpSettingsAccessor(settings ?? Settings));
         configure?.Invoke(services);
         return services.BuildServiceProvider();
