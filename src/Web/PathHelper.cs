@@ -127,7 +127,7 @@ public class PathHelper : IPathHelper
 			Scheme = _httpContext.Request.Scheme,
 			Host = _httpContext.Request.Host.Host,
 			Port = _httpContext.Request.Host.Port ?? -1,
-			Path = _httpContext.Request.Path,
+			Path = _httpContext.Request.PathBase + _httpContext.Request.Path,
 			Query = _httpContext.Request.QueryString.ToUriComponent(),
 		}.Uri;
 		return uri;
