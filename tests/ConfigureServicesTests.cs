@@ -66,20 +66,12 @@ public class ConfigureServicesTests
             Assert.Null(app.Services.GetService<IMfaApplicationInterface>());
         }
 
-        var hostOwn = new HostMfaApplicationInterface();
+        var hostOwn = new MfaTests.HostMfa();
         using (var app = BuildApp(true, services => services.AddSingleton<IMfaApplicationInterface>(hostOwn)))
         {
             var providers = app.Services.GetServices<IMfaProvider>().ToList();
             Assert.Equal(2, providers.Count);
             Assert.All(providers, x => Assert.True(x.IsEnabled()));
-        }
-    }
-
-    private class HostMfaApplicationInterface : MfaApplicationInterface
-    {
-        public override System.Collections.Generic.IList<string> GetEnabledMfaProviderIds()
-        {
-            return new[] { EmailMfaProvider.ProviderId, AuthenticatorAppMfaProvider.ProviderId }.ToList();
         }
     }
 }

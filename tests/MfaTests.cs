@@ -92,7 +92,7 @@ public class MfaTests
     }
 
     /// <summary>The host's own MFA settings, as registered with mfaEnabled.</summary>
-    private class HostMfa : MfaApplicationInterface
+    internal class HostMfa : MfaApplicationInterface
     {
         public string Subject { get; init; }
 
