@@ -164,8 +164,9 @@ public class EmailTests
 
         var messages = smtp.Received(2).Select(LocalSmtp.Parse).ToList();
         Assert.All(messages, x => Assert.Equal((LocalSmtp.DefaultSender, "Failure"), (x.From.Mailboxes.Single().Address, x.Subject)));
-        Assert.Contains(messages, x => x.HtmlBody.StartsWith("System.InvalidOperationException: Disk full"));
-        Assert.Contains(messages, x => x.HtmlBody.StartsWith("System.TimeoutException: Too slow"));
+        Assert.All(messages, x => Assert.Null(x.HtmlBody));
+        Assert.Contains(messages, x => x.TextBody.StartsWith("System.InvalidOperationException: Disk full"));
+        Assert.Contains(messages, x => x.TextBody.StartsWith("System.TimeoutException: Too slow"));
     }
 
     [Fact]

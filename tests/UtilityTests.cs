@@ -181,6 +181,8 @@ public class UtilityTests
         var created = 0;
         Assert.Equal(("made", "made"), (cache.AddAndGet("b", () => { created++; return "made"; }), cache.AddAndGet(" b", () => { created++; return "again"; })));
         Assert.Equal(1, created);
+        Assert.Equal(((object)null, (object)null), (cache.AddAndGet("user:7", () => { created++; return null; }), cache.AddAndGet("user:7", () => { created++; return "again"; })));
+        Assert.Equal(2, created);
         Assert.Null(cache.GetItem("c"));
         var instances = new PersonContainer();
         Assert.Same(instances.Get("x"), instances.Get("x"));
@@ -190,6 +192,9 @@ public class UtilityTests
         Assert.Equal(guids, guids.OrderBy(x => new SqlGuid(x)));
         Assert.Equal(50, guids.Distinct().Count());
         Assert.Equal(Get<IRandomFactory>().CreateRandom(7).Next(), Get<IRandomFactory>().CreateRandom(7).Next());
+        var random = Get<IRandomFactory>();
+        var (first, second) = (random.CreateRandom(), random.CreateRandom());
+        Assert.NotEqual(Enumerable.Range(0, 5).Select(x => first.Next()), Enumerable.Range(0, 5).Select(x => second.Next()));
     }
 
     [Fact]

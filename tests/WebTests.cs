@@ -66,7 +66,7 @@ public class WebTests
         Assert.Equal("POST  application/json  {\"a\":1}", web.GetContent(url, "POST",
             new Dictionary<string, string> { [""] = "{\"a\":1}", ["ignored"] = "x" },
             new Dictionary<string, string> { ["Content-Type"] = "application/json" }));
-        Assert.Equal("PUT    ", await web.GetContentAsync(url, "PUT", new Dictionary<string, string> { ["a"] = "1" }));
+        Assert.Equal("PUT  application/x-www-form-urlencoded  qty=5", await web.GetContentAsync(url, "PUT", new Dictionary<string, string> { ["qty"] = "5" }));
         Assert.Equal("DELETE    ", await web.GetContentAsync(url, "DELETE"));
     }
 
@@ -174,5 +174,6 @@ public class WebTests
         Assert.Equal("&lt;b&gt;", http.HtmlEncode("<b>"));
         Assert.Equal("2", http.ParseQueryString("?x=1&y=2")["Y"]);
         Assert.Equal("Bold and plain", new MarkupHelper().StripHtml("<p><b>Bold</b> and <i class=\"x\">plain</i></p>"));
+        Assert.Equal("Hi there", new MarkupHelper().StripHtml("<p\n class=\"x\">Hi <b>there</b></p>"));
     }
 }

@@ -37,7 +37,8 @@ public class ErrorEmail : EmailBase, IErrorEmail
         var args = new EmailArgs
         {
             Subject = subject,
-            ToAddresses = emailTo
+            ToAddresses = emailTo,
+            IsHtml = false
         };
 
         Send(args, ex);
@@ -60,7 +61,8 @@ public class ErrorEmail : EmailBase, IErrorEmail
         var args = new EmailArgs
         {
             Subject = subject,
-            ToAddresses = emailTo
+            ToAddresses = emailTo,
+            IsHtml = false
         };
 
         await SendAsync(args, ex);
@@ -70,7 +72,6 @@ public class ErrorEmail : EmailBase, IErrorEmail
 
     protected override string GetBody(object model = null)
     {
-        // The body is plain exception text, yet IsHtml keeps its default of true.
         var ex = (Exception)model;
         return ex != null ? ex.ToString() : DefaultText;
     }

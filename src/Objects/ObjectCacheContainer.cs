@@ -52,9 +52,7 @@ namespace Zalrivel.Utils.Objects
 
             var result = GetItem(key);
 
-            // A stored null counts as missing, so createItem runs and AddItem then throws because
-            // the key exists.
-            if (result == null)
+            if (!_items.ContainsKey(key))
             {
                 result = createItem();
                 AddItem(key, result);

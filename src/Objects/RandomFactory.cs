@@ -17,9 +17,7 @@ namespace Zalrivel.Utils.Objects
         /// <inheritdoc />
         public Random CreateRandom()
         {
-            // Tick count seeding means instances created within the same tick repeat the same
-            // sequence.
-            return CreateRandom(Environment.TickCount);
+            return new Random();
         }
 
         #endregion Public methods

@@ -12,8 +12,7 @@ public class MarkupHelper : IMarkupHelper
 			return null;
 		}
 
-		// Lazy match removes each tag separately; a tag spanning lines is kept because '.' does
-		// not match newlines.
-		return Regex.Replace(html, "<.*?>", string.Empty);
+		// Lazy match removes each tag separately; Singleline lets '.' match newlines inside a tag.
+		return Regex.Replace(html, "<.*?>", string.Empty, RegexOptions.Singleline);
 	}
 }

@@ -113,7 +113,7 @@ public class WebContent : IWebContent
 
 		if (method == "GET")
 		{
-			// For GET, data goes into the query string; for PUT and DELETE it is not sent at all.
+			// For GET, data goes into the query string; for DELETE it is not sent at all.
 			url = _queryStringBuilder.GetNewUrl(url, data);
 		}
 
@@ -124,7 +124,7 @@ public class WebContent : IWebContent
 			RequestUri = new Uri(url),
 		};
 
-		if (method == "POST")
+		if (method == "POST" || method == "PUT")
 		{
 			_postDataSetter.SetPostData(request, data);
 		}

@@ -8,7 +8,7 @@ namespace Zalrivel.Utils.Objects.Interfaces
         /// <summary>Creates a Random with the given seed, so the same seed repeats the same sequence.</summary>
         Random CreateRandom(int seed);
 
-        /// <summary>Creates a Random seeded from the tick count.</summary>
+        /// <summary>Creates a Random with a seed of its own, so two instances do not repeat each other.</summary>
         Random CreateRandom();
     }
 }
