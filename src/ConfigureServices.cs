@@ -21,7 +21,8 @@ public static class ConfigureServices
 		typeof(EmbeddedResource),
 		typeof(EmailTextSender),
 		typeof(PlivoTextSender),
-		typeof(MfaApplicationInterface)
+		typeof(MfaApplicationInterface),
+		typeof(Web.PathHelperWrapper)
 	};
 
 	public static void AddZalrivelUtils(this IServiceCollection services, bool mfaEnabled = false)

@@ -17,7 +17,7 @@ namespace Zalrivel.Utils
             // With Multiline, ^ and $ match at line breaks, so only a line holding nothing but GO
             // (any case, padded by whitespace) splits.
             var regex = new Regex(@"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
-            return regex.Split(scriptContent).ToList();
+            return regex.Split(scriptContent).Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
         }
     }
 }

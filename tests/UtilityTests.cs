@@ -49,7 +49,7 @@ public class UtilityTests
         const string script = "SELECT 1\ngo\nSELECT 'GO 5'\n  GO  \n";
 
         Assert.Equal(new[] { "SELECT 1", "SELECT 'GO 5'" }, Get<IScriptSplitter>().SplitScript(script).Select(x => x.Trim()));
-        Assert.Equal(new[] { "SELECT 1", "SELECT 'GO 5'", "" }, new ScriptSplitter().SplitScript(script).Select(x => x.Trim()));
+        Assert.Equal(new[] { "SELECT 1", "SELECT 'GO 5'" }, new ScriptSplitter().SplitScript(script).Select(x => x.Trim()));
         Assert.Empty(Get<IScriptSplitter>().SplitScript(" \n "));
         Assert.Empty(new ScriptSplitter().SplitScript(null));
     }

@@ -83,7 +83,8 @@ public class WebTests
                 return context.Response.WriteAsync(string.Join("|", path.GetCurrentUrl(), path.GetCurrentUrlWithoutQueryString(),
                     path.GetProtocolAndDomain(), path.GetQueryString("PAGE"), path.GetRelativeUrl(), path.IsRelativeUrl("/Products/List"),
                     path.IsRelativeUrl("/shop/products/list"), path.ToAbsolute("~/img/a.png"), path.MapPath("~/img/a.png"),
-                    path.DecodeReturnUrl(returnUrl), path.DecodeReturnUrl("not base64!", "/home"), path.DecodeReturnUrl(" ")));
+                    path.DecodeReturnUrl(returnUrl), path.DecodeReturnUrl("not base64!", "/home"), path.DecodeReturnUrl(" "),
+                    new PathHelperWrapper((PathHelper)path).GetRelativeUrl()));
             });
         });
         await using var _ = app;
@@ -93,7 +94,7 @@ public class WebTests
         var contentRoot = app.Services.GetRequiredService<IWebHostEnvironment>().ContentRootPath;
         Assert.Equal(string.Join("|", "/shop/products/list?page=2&Sort=name&q=a+b", "/shop/products/list", "http://127.0.0.1",
             "Sort=name&q=a+b", "/products/list", "True", "False", "/shop/img/a.png", Path.Combine(contentRoot, "img", "a.png"),
-            "/shop/cart?x=1", "/home", "/"), result);
+            "/shop/cart?x=1", "/home", "/", "/products/list"), result);
     }
 
     [Fact]

@@ -212,9 +212,9 @@ public abstract class EmailBase
 
         SetEmails(message.To, args.ToAddresses);
 
-        // Every To entry may fail to parse and be dropped, which leaves the list empty and returns
-        // null.
-        if (message.To.Count <= 0) return null; // this must be set or the email is invalid.
+        // Every To entry may fail to parse and be dropped, which leaves the list empty; that is
+        // thrown like missing recipients.
+        if (message.To.Count <= 0) throw new InvalidOperationException("To Addresses missing"); // this must be set or the email is invalid.
 
         SetEmails(message.CC, args.CC);
         SetEmails(message.Bcc, args.BCC);

@@ -93,7 +93,7 @@ public class StreamEncryption : IStreamEncryption
 
         // Header parsing assumes position 0, so any bytes already read are skipped over.
         sourceStream.Seek(0, SeekOrigin.Begin);
-        var aes = Aes.Create();
+        using var aes = Aes.Create();
 
         var isEncrypted = await GetIsEncryptedAsync(sourceStream, false);
 
@@ -217,9 +217,10 @@ public class StreamEncryption : IStreamEncryption
             aes.Key = passwordBytes.GetBytes(aes.KeySize / 8);
             aes.IV = GenerateRandomBytes(aes.BlockSize / 8);
 
-            // Output always starts at position 0, so the header begins the destination stream even
-            // when it already held data.
+            // Output always starts at position 0, and any data the destination stream already held
+            // is cleared, so the header begins it and no old bytes follow the ciphertext.
             destinationStream.Seek(0, SeekOrigin.Begin);
+            destinationStream.SetLength(0);
 
             var isEncryptedMarkerBytes = GetIsEncryptedMarkerBytes();
             await destinationStream.WriteAsync(isEncryptedMarkerBytes, 0, isEncryptedMarkerBytes.Length);

@@ -15,7 +15,7 @@ namespace Zalrivel.Utils.Pdf
         public MemoryStream FillForm(Stream pdfStream, IDictionary<string, string> fieldData)
         {
             // The second argument leaves the reader to take ownership of the input stream.
-            var reader = new PdfReader(pdfStream, true);
+            using var reader = new PdfReader(pdfStream, true);
             var result = new MemoryStream();
             var stamper = new PdfStamper(reader, result);
             var fields = stamper.AcroFields;

@@ -111,8 +111,8 @@ public class PathHelper : IPathHelper
 			return path;
 		}
 
-		// Strips the base length from the start even when the base is found later in the path.
-		if (path.IndexOf(mainPath) >= 0)
+		// The base is stripped only where the path starts with it.
+		if (path.StartsWith(mainPath))
 		{
 			return path.Remove(0, mainPath.Length);
 		}

@@ -1,40 +1,48 @@
+using System;
 using Zalrivel.Utils.Web.Interfaces;
 
 namespace Zalrivel.Utils.Web
 {
     /// <summary>
-    /// Instance wrapper over the static PathHelper so callers can take IPathHelper by injection and
-    /// swap it in tests.
+    /// Instance wrapper over a PathHelper so callers can take IPathHelper by injection and swap it
+    /// in tests.
     /// </summary>
     public class PathHelperWrapper : IPathHelper
     {
+        private readonly PathHelper _pathHelper;
+
+        public PathHelperWrapper(PathHelper pathHelper)
+        {
+            _pathHelper = pathHelper ?? throw new ArgumentNullException(nameof(pathHelper));
+        }
+
         /// <summary>
         /// def is passed through unchanged; its default "/" is what callers get unless they give
         /// another.
         /// </summary>
         public string DecodeReturnUrl(string encodedUrl, string def = "/")
         {
-            return PathHelper.DecodeReturnUrl(encodedUrl,def);
+            return _pathHelper.DecodeReturnUrl(encodedUrl,def);
         }
 
         public string GenerateReturnUrl(string url)
         {
-            return PathHelper.GenerateReturnUrl(url);
+            return _pathHelper.GenerateReturnUrl(url);
         }
 
         public string GetCurrentUrl()
         {
-            return PathHelper.GetCurrentUrl();
+            return _pathHelper.GetCurrentUrl();
         }
 
         public string GetCurrentUrlWithoutQueryString()
         {
-            return PathHelper.GetCurrentUrlWithoutQueryString();
+            return _pathHelper.GetCurrentUrlWithoutQueryString();
         }
 
         public string GetProtocolAndDomain()
         {
-            return PathHelper.GetProtocolAndDomain();
+            return _pathHelper.GetProtocolAndDomain();
         }
 
         /// <summary>
@@ -42,22 +50,32 @@ namespace Zalrivel.Utils.Web
         /// </summary>
         public string GetQueryString(params string[] exclude)
         {
-            return PathHelper.GetQueryString(exclude);
+            return _pathHelper.GetQueryString(exclude);
         }
 
         public string GetRelativeUrl()
         {
-            return PathHelper.GetRelativeUrl();
+            return _pathHelper.GetRelativeUrl();
+        }
+
+        public Uri GetUri()
+        {
+            return _pathHelper.GetUri();
         }
 
         public bool IsRelativeUrl(string path)
         {
-            return PathHelper.IsRelativeUrl(path);
+            return _pathHelper.IsRelativeUrl(path);
+        }
+
+        public string MapPath(string path)
+        {
+            return _pathHelper.MapPath(path);
         }
 
         public string ToAbsolute(string url)
         {
-            return PathHelper.ToAbsolute(url);
+            return _pathHelper.ToAbsolute(url);
         }
     }
 }
