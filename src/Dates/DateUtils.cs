@@ -68,13 +68,12 @@ namespace Zalrivel.Utils.Dates
         /// <returns>The number of months between the two passed in dates.</returns>
         public virtual int GetMonthDiff(DateTime date1, DateTime date2)
         {
-            // Despite the names, minDate holds the later date, which keeps the result
-            // non-negative.
-            DateTime minDate = date1 > date2 ? date1 : date2;
-            DateTime maxDate = date1 > date2 ? date2 : date1;
+            // The earlier date is taken from the later one, which keeps the result non-negative.
+            DateTime laterDate = date1 > date2 ? date1 : date2;
+            DateTime earlierDate = date1 > date2 ? date2 : date1;
 
             // Only calendar months count: 31 Jan to 1 Feb gives 1, and 1 Jan to 31 Jan gives 0.
-            return ((minDate.Year - maxDate.Year) * 12) + minDate.Month - maxDate.Month;
+            return ((laterDate.Year - earlierDate.Year) * 12) + laterDate.Month - earlierDate.Month;
         }
 
         /// <summary>
