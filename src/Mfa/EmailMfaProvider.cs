@@ -121,11 +121,11 @@ namespace Zalrivel.Utils.Mfa
         protected virtual string GetEmailSubject(MfaUser user, string requestIp)
         {
             // A non-blank custom subject replaces the default.
-            var defaultSubject = _mfaApplicationInterface.GetCustomEmailSubject(user, requestIp);
+            var customSubject = _mfaApplicationInterface.GetCustomEmailSubject(user, requestIp);
 
-            if (!string.IsNullOrWhiteSpace(defaultSubject))
+            if (!string.IsNullOrWhiteSpace(customSubject))
             {
-                return defaultSubject;
+                return customSubject;
             }
 
             var orgName = _mfaApplicationInterface.GetOrganizationName();
@@ -136,11 +136,11 @@ namespace Zalrivel.Utils.Mfa
         protected virtual string GetEmailBody(MfaUser user, string requestIp)
         {
             // A custom body is used as it is, so any encoding is up to the application.
-            var defaultBody = _mfaApplicationInterface.GetCustomEmailBody(user, requestIp);
+            var customBody = _mfaApplicationInterface.GetCustomEmailBody(user, requestIp);
 
-            if (!string.IsNullOrWhiteSpace(defaultBody))
+            if (!string.IsNullOrWhiteSpace(customBody))
             {
-                return defaultBody;
+                return customBody;
             }
 
             // Every value put into the HTML body is encoded; the expiry minutes are a number.
