@@ -79,7 +79,7 @@ namespace Zalrivel.Utils.SMS
             // A new API client is built on every send from the credentials decoded at
             // construction.
             var api = _plivoApiFactory.GetInstance(_plivoSettings.AuthId!, _plivoSettings.AuthToken!);
-            var response = api.Message.Create(new System.Collections.Generic.List<string>() { stripped }, content, _plivoSettings.SourcePhone!);
+            api.Message.Create(new System.Collections.Generic.List<string>() { stripped }, content, _plivoSettings.SourcePhone!);
 
             // The original phone, not the prefixed one, is reported to the callback.
             _smsApplicationInterface.OnSmsSent(new OnSmsSentArgs()
@@ -113,7 +113,7 @@ namespace Zalrivel.Utils.SMS
             }
 
             var api = _plivoApiFactory.GetInstance(_plivoSettings.AuthId!, _plivoSettings.AuthToken!);
-            var response = await api.Message.CreateAsync(new System.Collections.Generic.List<string>() { stripped }, content, _plivoSettings.SourcePhone!);
+            await api.Message.CreateAsync(new System.Collections.Generic.List<string>() { stripped }, content, _plivoSettings.SourcePhone!);
 
             await _smsApplicationInterface.OnSmsSentAsync(new OnSmsSentArgs()
             {

@@ -24,9 +24,7 @@ public class PostedDataHelper : IPostedDataHelper
 		// non-form content types.
 		foreach (var key in request.Form.Keys)
 		{
-			var values = request.Form[key];
-			string[] arr = values;
-			postedData[key.ToString()] = arr;
+			postedData[key] = request.Form[key];
 		}
 		return postedData;
 	}
