@@ -1,6 +1,4 @@
-// Stand-in for the Plivo SMS client's message resource: it keeps each message instead of sending it
-// and answers with a new message id for each destination.
-using System;
+// Stand-in for the Plivo SMS client's message resource: it keeps each message instead of sending it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -29,26 +27,20 @@ namespace Plivo.Resource.Message
             }
         }
 
-        public MessageCreateResponse Create(List<string> dst, string text, string src)
+        public void Create(List<string> dst, string text, string src)
         {
-            var messageIds = dst.Select(x => Guid.NewGuid().ToString()).ToList();
             lock (_sentMessages)
             {
-                _sentMessages.Add(new SentMessage(_authId, src, dst.ToList(), text, messageIds));
+                _sentMessages.Add(new SentMessage(_authId, src, dst.ToList(), text));
             }
-            return new MessageCreateResponse { MessageIds = messageIds };
         }
 
-        public Task<MessageCreateResponse> CreateAsync(List<string> dst, string text, string src)
+        public Task CreateAsync(List<string> dst, string text, string src)
         {
-            return Task.FromResult(Create(dst, text, src));
+            Create(dst, text, src);
+            return Task.CompletedTask;
         }
     }
 
-    public record SentMessage(string AuthId, string Source, IList<string> Destinations, string Text, IList<string> MessageIds);
-
-    public class MessageCreateResponse
-    {
-        public IList<string> MessageIds { get; set; }
-    }
+    public record SentMessage(string AuthId, string Source, IList<string> Destinations, string Text);
 }
